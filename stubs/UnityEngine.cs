@@ -217,7 +217,8 @@ public static class Engine
     {
         Time.deltaTime = seconds * Time.timeScale;
         Time.time += Time.deltaTime;
-        foreach (var (box, other) in from box in Live<BoxCollider>() from other in Live<BoxCollider>() where box != other && (box.transform.position - other.transform.position).Length() < 1 select (box, other))
+        List<BoxCollider> colliders = Live<BoxCollider>();
+        foreach (var (box, other) in from box in colliders from other in colliders where box != other && (box.transform.position - other.transform.position).Length() < 1 select (box, other))
         {
             box.gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(script => script.Send("OnCollisionEnter", new Collision(other.gameObject)));
         }
