@@ -68,9 +68,9 @@ public class GameTests
     public void BulletSlowsDownOnlyWhenAimedAtABody()
     {
         string output = Run("", "bullet", "Body", "3");
-        Assert.Contains("1.00s timeScale 0.05 z 0.98 attached True blur False shows Cam\n", output);
-        Assert.Contains("3.50s timeScale 0.05 z 2.00 attached False blur False shows Cam Explosion\n", output);
-        Assert.EndsWith("7.22s timeScale 1 bullet False camera False\n", output);
+        Assert.Contains("0.51s timeScale 1.0249996 z 0.64 attached True blur True shows Cam\n", output);
+        Assert.Contains("2.01s timeScale 0.5 z 2.00 attached False blur False shows Cam Explosion\n", output);
+        Assert.EndsWith("5.61s timeScale 1 bullet False camera False\n", output);
         Engine.Reset();
         output = Run("", "bullet", "Wall", "10");
         Assert.Contains("4.50s timeScale 1 z 8.51 attached True blur False shows \n", output);

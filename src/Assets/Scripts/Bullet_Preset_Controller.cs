@@ -39,7 +39,7 @@ public class Bullet_Preset_Controller : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
     {
-        if (Physics.Raycast(transform.localPosition, Vector3.forward, out Hit))
+        if (!StartCam && Physics.Raycast(transform.localPosition, Vector3.forward, out Hit))
         {
             Debug.DrawLine(transform.localPosition, Hit.transform.position);
             print(Hit.collider.gameObject.name);
