@@ -14,9 +14,7 @@ public static class Program
             for (string line = ""; line != null; line = Console.ReadLine())
             {
                 string[] words = line.Split(' ');
-                var handler = typeof(WeaponSelection).GetMethod(words[0]);
-                handler?.Invoke(shop, words.Length > 1 ? [int.Parse(words[1])] : null);
-                Console.Write(handler == null && line != "" ? $"no handler {line}\n" : "");
+                typeof(WeaponSelection).GetMethod(words[0])?.Invoke(shop, words.Length > 1 ? [int.Parse(words[1])] : null);
                 for (int frame = 0; frame < 30; frame++)
                 {
                     Engine.Frame(1f / 60);
@@ -40,7 +38,8 @@ public static class Program
         bullet.Explosion = Made("Explosion", false, root);
         bullet.Extras = [Made("Trail", true, root)];
         root.SetActive(true);
-        for (float frame = 0, next = 0; frame < 30000 && (bullet.gameObject || bullet.Cam); frame++)
+        float next = 0;
+        for (int frame = 0; frame < 30000 && (bullet.gameObject || bullet.Cam); frame++)
         {
             Engine.Frame(1f / 60);
             if (Time.time >= next)
